@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class AnchorBottom : MonoBehaviour {
+
+	// Use this for initialization
+	void Awake () {
+		if(GLOBAL.androidDeviceType == AndroidDeviceType.Android_Other){
+
+			transform.localPosition=Vector3.up*33;
+		}
+	}
+}
