@@ -57,9 +57,9 @@ public class Defender : MonoBehaviour{
 			}
 		}
 		if(lineIndex < 0) {
-			line1 = Lines.lines_script.line[Random.Range(0, Lines.lines_script.line.Count)];
+			line1 = (Transform[])Lines.lines_script.line[Random.Range(0, Lines.lines_script.line.Count)];
 		} else {
-			line1 = Lines.lines_script.line[lineIndex];
+			line1 = (Transform[])Lines.lines_script.line[lineIndex];
 		}
 		// Uses the speed assigned before Start (Inspector or spawner) and is divided by the final
 		// speed further down. For example, speed 10 gives 40, and Shield's speed 15 then gives
@@ -474,7 +474,7 @@ public class Defender : MonoBehaviour{
 			if(GLOBAL.attackerPauseStatusNumber == 0){
 				foreach(GameObject g in Main.mainSelf.spawnerArr){
 					if(g){
-						g.SendMessage("init");
+						g.SendMessage("Init");
 					}
 				}
 			}

@@ -137,7 +137,7 @@ public class GUIController : MonoBehaviour {
         // level label.
         if (Time.timeScale == 1f)
         {
-            GLOBAL.preString = " SpawnRate:" + GLOBAL.debugEnemyRate;
+            GLOBAL.preString = " SpawnRate:" + GLOBAL.enemyRate;
             GUI.Label(new Rect(0, Screen.height / 19, 300, 50), GLOBAL.preString, sliderFont);
 
             if (GUI.Button(new Rect(10, Screen.height / 8, 90, 50), "Win"))
@@ -231,12 +231,17 @@ public class GUIController : MonoBehaviour {
             // of five. Chapter 1 with curLevel 7 gives "L2-2". A curLevel of 0 would give "-0".
             GLOBAL.preString = "L" + (GLOBAL.curChapter + 1) + "-" + ((GLOBAL.curLevel - 1) % 5 + 1);
             GUI.Label(new Rect(Screen.width / 2, 30, 100, 50), GLOBAL.preString, sliderFont);
+            if (GUI.Button(new Rect(10, 10, 160, 80), "Option"))
+            {
+                GLOBAL.optionClicked = true;
+            }
         }        
     }
 
     void Start () 
     {
         warningTimeNumber = 100;
+        InitDefenders();
 	}
 	
 	// Update is called once per frame

@@ -1,0 +1,32 @@
+// Test helpers: a fresh engine world and GLOBAL state, and objects built with the fewest parts.
+using System;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+static class World
+{
+    public static void Fresh()
+    {
+        Engine.Reset();
+        Screen.width = 480; Screen.height = 800; Screen.orientation = ScreenOrientation.Portrait;
+        GLOBAL.isSound = true; GLOBAL.isMusic = true; GLOBAL.isDebug = false; GLOBAL.passedLevel = 0;
+        GLOBAL.curLevel = 1; GLOBAL.curChapter = 0; GLOBAL.keyComplete = false; GLOBAL.isWin = false;
+        GLOBAL.preScore = 0; GLOBAL.attackerSum = 0; GLOBAL.enemyRate = 8f; GLOBAL.optionClicked = false;
+        GLOBAL.isParticleOn = true; GLOBAL.BG_MUSIC = null; GLOBAL.level2InstrAniStatus = 0;
+        UIManager.toChapterIndex = 0; UIManager.toChapterSelection = false;
+    }
+
+    public static GameObject Make(string name, Component parent = null, Vector3 position = default)
+    {
+        var go = new GameObject(name);
+        if (parent != null) go.transform.parent = parent.transform;
+        go.transform.position = position;
+        return go;
+    }
+
+    public static T Add<T>(string name, Component parent = null, Vector3 position = default) where T : Component
+    {
+        return Make(name, parent, position).AddComponent<T>();
+    }
+}
