@@ -101,7 +101,9 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                // As the engine does, a script's exception in a frame is logged and the frame goes on.
+                if (!inFrame) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                Debug.LogError(e.InnerException.GetType().Name + " in " + c.GetType().Name + "." + name + ": " + e.InnerException.Message);
             }
             return true;
         }
@@ -118,6 +120,14 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
                 received |= Call(mb, name, value);
             return received;
+        }
+
+        /// <summary>As the engine's serializer does, a script's public array and string fields start empty, not null.</summary>
+        internal static void Serialized(Component c)
+        {
+            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+                if (f.GetValue(c) == null && f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                else if (f.GetValue(c) == null && f.FieldType == typeof(string)) f.SetValue(c, string.Empty);
         }
 
         internal static void Added(Component c)

@@ -126,6 +126,7 @@ namespace UnityEngine
         {
             var c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
+            if (c is MonoBehaviour) Engine.Serialized(c);
             components.Add(c);
             Engine.Added(c);
             return c;
