@@ -50,7 +50,7 @@ public static class Scenes
 
     public static T Sprite<T>(string name, Component parent) where T : UIWidget { return Obj(name, parent).AddComponent<T>(); }
 
-    static void Gui()
+    public static void Gui()
     {
         UIManager manager = Obj("UIManager").With<AudioSource>().AddComponent<UIManager>();
         manager.cur_root = Obj("UI Root", manager).With<UIRoot>();

@@ -133,8 +133,13 @@ public class Main : MonoBehaviour {
 		int slot = System.Array.IndexOf(GLOBAL.buttonNames, buttonName);
 		if(PlayerPrefs.GetInt(GLOBAL.superKeys[slot - 3]) <= 0){
 			(GLOBAL.activationButtons[slot] as GameObject).SetActiveRecursively(false);
-			SelectSlot(0, (string)GLOBAL.activationDefenders[0]);
+			// After this launch, which still takes the selected super defender.
+			Invoke("SelectFirstSlot", 0);
 		}
+	}
+
+	void SelectFirstSlot(){
+		SelectSlot(0, (string)GLOBAL.activationDefenders[0]);
 	}
 
 	public static void GotoCompletePage(){

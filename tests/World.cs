@@ -9,6 +9,7 @@ static class World
     public static void Fresh()
     {
         Engine.Reset();
+        UnityEngine.Random.seed = 1;
         Screen.width = 480; Screen.height = 800; Screen.orientation = ScreenOrientation.Portrait;
         GLOBAL.isSound = true; GLOBAL.isMusic = true; GLOBAL.isDebug = false; GLOBAL.passedLevel = 0;
         GLOBAL.curLevel = 1; GLOBAL.curChapter = 0; GLOBAL.keyComplete = false; GLOBAL.isWin = false;
@@ -16,6 +17,20 @@ static class World
         GLOBAL.isParticleOn = true; GLOBAL.BG_MUSIC = null; GLOBAL.level2InstrAniStatus = 0;
         UIManager.toChapterIndex = 0; UIManager.toChapterSelection = false;
     }
+
+    /// <summary>Loads a level built as the example builds it and runs it to the end of the CPU cool-down.</summary>
+    public static void StartLevel(int level = 2)
+    {
+        Scenes.RegisterAll();
+        GLOBAL.curLevel = level;
+        Application.LoadLevel("level" + level);
+        Engine.StepUntil(() => GLOBAL.coolDownFinishStatus <= 0, 200);
+    }
+
+    public static Transform[] Route(int index) { return (Transform[])Lines.lines_script.line[index]; }
+    public static Vector3 Cpu { get { return GameObject.Find("cpu").transform.position; } }
+
+    public static T[] All<T>() where T : UnityEngine.Object { return System.Array.ConvertAll(UnityEngine.Object.FindObjectsOfType(typeof(T)), o => (T)o); }
 
     public static GameObject Make(string name, Component parent = null, Vector3 position = default)
     {
