@@ -52,7 +52,7 @@ public static class Scenes
 
     public static void Gui()
     {
-        UIManager manager = Obj("UIManager").With<AudioSource>().AddComponent<UIManager>();
+        UIManager manager = Obj("UIManager").With<AudioSource>(a => a.clip = new AudioClip { name = "BG_Music", length = 600 }).AddComponent<UIManager>();
         manager.cur_root = Obj("UI Root", manager).With<UIRoot>();
         manager.audioClips = new[] { "CG_Btn_Click", "CG_Splash_PLUS_LevelStart", "CG_City_Select", "CG_Location_Found" }
             .Select(n => Resources.Load("Audio/" + n) as AudioClip).ToArray();

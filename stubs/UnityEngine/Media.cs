@@ -84,10 +84,12 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
+        public bool playOnAwake = true;
         float endTime = -1;
         /// <summary>Every clip started on this source, in order.</summary>
         public List<string> played = new List<string>();
 
+        void Awake() { if (playOnAwake) Play(); }
         public bool isPlaying { get { return clip != null && Time.time < endTime; } }
         public void Play() { if (clip != null) { endTime = Time.time + clip.length; played.Add(clip.name); } }
         public void Stop() { endTime = -1; }
