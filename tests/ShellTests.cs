@@ -22,10 +22,16 @@ public class ShellTests
         Assert.Equal(0, GLOBAL.passedLevel);
         Assert.InRange(Time.time, 5.9f, 6.2f);
 
+        Assert.False(GLOBAL.isDebug);
+        Assert.Equal("authenticateLocalPlayer", GameCenterBinding.asked.Last());
+
         PlayerPrefs.SetInt("passed_level", 7);
+        SystemInfo.deviceType = DeviceType.Desktop;
         Application.LoadLevel("LOADING");
         Engine.Step();
+        SystemInfo.deviceType = DeviceType.Handheld;
         Assert.Equal(7, GLOBAL.passedLevel);
+        Assert.True(GLOBAL.isDebug);
     }
 
     static void Panel<T>(string name, Action<T> setup = null) where T : Component
