@@ -334,7 +334,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject source, Transform parent, Dictionary<object, object> map, List<GameObject> made)
         {
-            var go = new GameObject(source.name) { tag = source.tag, layer = source.layer, activeSelf = source.activeSelf };
+            var go = new GameObject(source.name) { tag = source.tag, activeSelf = source.activeSelf };
             made.Add(go);
             map[source] = go;
             map[source.transform] = go.transform;

@@ -61,13 +61,8 @@ namespace UnityEngine
         List<int[]> submeshes = new List<int[]> { new int[0] };
 
         public int[] triangles { get { return submeshes.SelectMany(t => t).ToArray(); } set { submeshes = new List<int[]> { value }; } }
-        public int subMeshCount
-        {
-            get { return submeshes.Count; }
-            set { while (submeshes.Count < value) submeshes.Add(new int[0]); submeshes.RemoveRange(value, submeshes.Count - value); }
-        }
+        public int subMeshCount { get { return submeshes.Count; } }
         public int[] GetTriangles(int submesh) { return submeshes[submesh]; }
-        public void SetTriangles(int[] triangles, int submesh) { submeshes[submesh] = triangles; }
     }
 
     public class MeshFilter : Component
