@@ -165,7 +165,9 @@ public static class Scenes
 
     static void InGameHud()
     {
-        InGame g = Obj("InGame").AddComponent<InGame>();
+        UIManager manager = Obj("UIManager").With<AudioSource>().AddComponent<UIManager>();
+        manager.cur_root = Obj("UI Root", manager);
+        InGame g = Obj("InGame", manager.cur_root.transform).AddComponent<InGame>();
         g.uiBtns = Obj("uiBtns", g);
         g.btn_resume = Sprite<UISprite>("btn_resume", g.uiBtns.transform);
         g.btn_restart = Sprite<UISprite>("btn_restart", g.uiBtns.transform);

@@ -95,6 +95,9 @@ public class HudTests
         Assert.False(GLOBAL.isMusic);
         Assert.Equal("Btn_off_tap", Hud.btnMusicOff.GetComponentInChildren<UISprite>().spriteName);
 
+        hud.SendMessage("howtoplay");
+        Assert.Equal("Panel_HowToPlay(Clone)", UIManager.panel.name);
+        Assert.Equal(UIManager.root, UIManager.panel.transform.parent.gameObject);
         Engine.PauseApplication();
         Assert.Equal(0, Time.timeScale);
         hud.SendMessage("restart");
