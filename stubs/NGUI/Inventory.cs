@@ -7,7 +7,6 @@ public class InvBaseItem
 {
     public enum Slot { None, Weapon, Shield, Body, Shoulders, Bracers, Boots, Trinket }
     public int id;
-    public string name;
     public Slot slot;
     public int minItemLevel = 1;
     public int maxItemLevel = 50;

@@ -16,7 +16,7 @@ public class iTween : MonoBehaviour
     public static Hashtable Hash(params object[] args)
     {
         var table = new Hashtable();
-        for (int i = 0; i + 1 < args.Length; i += 2) table[((string)args[0 + i]).ToLower()] = args[i + 1];
+        for (int i = 0; i + 1 < args.Length; i += 2) table[((string)args[i]).ToLower()] = args[i + 1];
         return table;
     }
 
