@@ -9,14 +9,6 @@ public class GameplayTests
     static Defender[] Launched(Defender.DefenderTypes type) { return World.All<Defender>().Where(d => d.defenderType == type).ToArray(); }
     static Vector3 At(int route, int waypoint) { return World.Route(route)[waypoint].position; }
 
-    static void Tap(string button)
-    {
-        Vector2 at = Scenes.ScreenPoint(GameObject.Find(button).transform.position);
-        Input.touches.Add(new Touch { position = at, phase = TouchPhase.Began });
-        Engine.Step();
-        Input.touches.Add(new Touch { position = at, phase = TouchPhase.Ended });
-        Engine.Step();
-    }
 
     static Attacker FirstAttacker()
     {
@@ -119,7 +111,7 @@ public class GameplayTests
         World.Fresh();
         PlayerPrefs.SetInt("Bot_Disinfection", 5);
         World.StartLevel();
-        Tap("cool_down_s1");
+        World.Tap(GameObject.Find("cool_down_s1"));
         Scenes.Swipe(World.Cpu, At(0, 1), At(0, 2), At(0, 3));
         Assert.True(Engine.StepUntil(() => GLOBAL.spawnerSum == 0, 300));
         Assert.Equal(4, PlayerPrefs.GetInt("Bot_Disinfection"));
@@ -133,7 +125,7 @@ public class GameplayTests
         World.StartLevel();
         FirstAttacker();
         Object.Instantiate(Resources.Load("Prefabs/attacker_basic"), GameObject.Find("Spawner").transform.position, Quaternion.identity);
-        Tap("cool_down_s3");
+        World.Tap(GameObject.Find("cool_down_s3"));
         Assert.Equal("defender_sonar", GLOBAL.curSelectLaunchDefender);
         Scenes.Swipe(World.Cpu, At(0, 1));
         Assert.True(Engine.StepUntil(() => World.All<Attacker>().Any(x => x.isLocked), 200));

@@ -6,14 +6,6 @@ using Xunit;
 public class LevelTests
 {
     static GameObject Button(int slot) { return (GameObject)GLOBAL.activationButtons[slot]; }
-    static void Tap(GameObject button)
-    {
-        Vector2 at = Scenes.ScreenPoint(button.transform.position);
-        Input.touches.Add(new Touch { position = at, phase = TouchPhase.Began });
-        Engine.Step();
-        Input.touches.Add(new Touch { position = at, phase = TouchPhase.Ended });
-        Engine.Step();
-    }
 
     [Fact]
     public void LevelFadesInCoolsDownThenLaunchesAndLevelOneWaitsForATrace()
@@ -67,13 +59,13 @@ public class LevelTests
         World.StartLevel();
         Assert.False(Button(4).active);
         Assert.False(Button(5).active);
-        Tap(Button(1));
+        World.Tap(Button(1));
         Assert.Equal(1, GLOBAL.curSelectLaunchButtonNumber);
         Assert.Equal("defender_blocker", GLOBAL.curSelectLaunchDefender);
         Assert.Equal("defender_blocker_0", Button(1).renderer.material.mainTexture.name);
         Assert.Equal("defender_basic_1", Button(0).renderer.material.mainTexture.name);
 
-        Tap(Button(3));
+        World.Tap(Button(3));
         Assert.Equal("defender_circuit_breaker", GLOBAL.curSelectLaunchDefender);
         Transform[] route = World.Route(0);
         Scenes.Swipe(World.Cpu, route[1].position, route[2].position);

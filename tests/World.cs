@@ -27,6 +27,16 @@ static class World
         Engine.StepUntil(() => GLOBAL.coolDownFinishStatus <= 0, 200);
     }
 
+    /// <summary>One finger down and up on a launch button.</summary>
+    public static void Tap(GameObject button)
+    {
+        Vector2 at = Scenes.ScreenPoint(button.transform.position);
+        Input.touches.Add(new Touch { position = at, phase = TouchPhase.Began });
+        Engine.Step();
+        Input.touches.Add(new Touch { position = at, phase = TouchPhase.Ended });
+        Engine.Step();
+    }
+
     public static Transform[] Route(int index) { return (Transform[])Lines.lines_script.line[index]; }
     public static Vector3 Cpu { get { return GameObject.Find("cpu").transform.position; } }
 
