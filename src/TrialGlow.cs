@@ -20,6 +20,7 @@ public class TrialGlow : MonoBehaviour {
         speed = 42;
 
         pos = new Vector3(0, 0, 0);
+        arrived = false;
 
         GameObject wayPoints = GameObject.FindGameObjectWithTag("waypoints");
         script = wayPoints.GetComponent<Lines>();

@@ -71,12 +71,16 @@ public class EffectTests
         Assert.Equal(new Vector3(3, 0, 4), GameObject.Find("tracing_spawner(Clone)").transform.position);
 
         World.Add<Lines>("wayPoints").gameObject.tag = "waypoints";
-        TrialGlow.arrived = false;
         TrialGlow glow = World.Add<TrialGlow>("glow", null, new Vector3(30, 0, 0));
         Engine.Step(10);
         Assert.InRange(glow.transform.position.x, 15, 17);
         Assert.True(Engine.StepUntil(() => TrialGlow.arrived, 30));
         Assert.InRange(glow.transform.position.magnitude, 0.01f, 1.5f);
+        Engine.RegisterScene("level2", () => World.Add<Lines>("wayPoints").gameObject.tag = "waypoints");
+        Application.LoadLevel("level2");
+        glow = World.Add<TrialGlow>("glow", null, new Vector3(30, 0, 0));
+        Engine.Step(10);
+        Assert.InRange(glow.transform.position.x, 15, 17);
 
         FlickerShadow shadow = World.Add<FlickerShadow>("shadow");
         StatusPoint status = World.Add<StatusPoint>("status");
