@@ -112,6 +112,7 @@ public class TouchDetect : MonoBehaviour {
                         orderIndex[i] = 0;
                         maxIndex[i] = 0;
                         maxValue[i] = 0;
+                        tmpArrays[i].Clear();
                         // item is a copy of the MatchScore struct, but scores is an array
                         // reference, so zeroing through the copy resets the stored scores.
                         for (int j = 0; j < lineArr.Count; j++) {

@@ -33,6 +33,12 @@ public class GameplayTests
         Scenes.Swipe(World.Cpu, At(0, 1), At(0, 2));
         Assert.NotNull(GameObject.Find("CG_BotNotReady"));
         Assert.Single(Launched(Defender.DefenderTypes.DefenderBasic));
+
+        Assert.True(Engine.StepUntil(() => GLOBAL.btnAirplane1.key, 100));
+        Scenes.Swipe(World.Cpu, At(1, 1), At(1, 2));
+        Defender next = Launched(Defender.DefenderTypes.DefenderBasic).Single(x => x != d);
+        Assert.Equal(1, next.lineIndex);
+        Assert.Equal(2, next.stopNumber);
     }
 
     [Fact]
