@@ -98,7 +98,9 @@ public static class Scenes
         a.attackerType = type;
         a.transAttacker = Obj("attacker", go.transform).transform;
         a.childRenderer = a.transAttacker.gameObject.AddComponent<MeshRenderer>();
-        a.transAttacker.gameObject.AddComponent<Animation>().clip = "Idle";
+        Animation animation = a.transAttacker.gameObject.AddComponent<Animation>();
+        animation.clip = "Idle";
+        foreach (string idle in new[] { "Idle", "Idle_B", "Idle_C", "Idle_D" }) animation.lengths[idle] = float.PositiveInfinity;
         Obj("Flame", a.transAttacker);
         a.russianDollChildsRenderer = new Renderer[] { Obj("shell1", go.transform).AddComponent<MeshRenderer>(), Obj("shell2", go.transform).AddComponent<MeshRenderer>(), Obj("shell3", go.transform).AddComponent<MeshRenderer>() };
         return go;

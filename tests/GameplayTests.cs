@@ -98,6 +98,27 @@ public class GameplayTests
     }
 
     [Fact]
+    public void RussianDollSplitsAndShedsItsOuterShell()
+    {
+        World.Fresh();
+        World.StartLevel();
+        int r = 1 - FirstAttacker().minLinesIndex;
+        var doll = ((GameObject)Object.Instantiate(Resources.Load("Prefabs/attacker_russian_doll"), At(r, 2), Quaternion.identity)).GetComponent<Attacker>();
+        Animation anim = doll.GetComponentInChildren<Animation>();
+        Scenes.Swipe(World.Cpu, At(r, 1), At(r, 2));
+        Assert.True(Engine.StepUntil(() => anim.IsPlaying("AA"), 100));
+        Assert.Equal(10, GLOBAL.preScore);
+        Assert.NotNull(GameObject.Find("CG_BlendedBlitz_SPLIT"));
+        Assert.True(Engine.StepUntil(() => anim.IsPlaying("Idle_B"), 40));
+        Assert.False(doll.russianDollChildsRenderer[0].enabled);
+
+        Engine.Step(60);
+        Scenes.Swipe(World.Cpu, At(r, 1), At(r, 2));
+        Assert.True(Engine.StepUntil(() => anim.IsPlaying("BB"), 100));
+        Assert.Equal(20, GLOBAL.preScore);
+    }
+
+    [Fact]
     public void DefenderAndAttackerOfEqualHealthDestroyEachOther()
     {
         World.Fresh();

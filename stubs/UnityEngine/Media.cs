@@ -94,9 +94,9 @@ namespace UnityEngine
 
     public class Animation : Behaviour
     {
-        /// <summary>Clip lengths in seconds set by the host; any other clip lasts one second.</summary>
+        /// <summary>Clip lengths in seconds set by the host (a looping clip: infinity); any other clip lasts one second.</summary>
         public readonly Dictionary<string, float> lengths = new Dictionary<string, float>();
-        /// <summary>The clip Play() without a name plays.</summary>
+        /// <summary>The clip played on waking and by Play() without a name.</summary>
         public string clip;
         string current;
         float endTime;
@@ -113,6 +113,7 @@ namespace UnityEngine
             while (current != null && Time.time >= endTime && queued.Count > 0) Begin(queued.Dequeue(), endTime);
         }
 
+        void Awake() { Play(); }
         public bool Play() { if (clip != null) Play(clip); return clip != null; }
         public bool Play(string name) { queued.Clear(); Begin(name, Time.time); return true; }
         public void Stop() { current = null; queued.Clear(); }
