@@ -106,7 +106,7 @@ public class AniIntro : MonoBehaviour {
 		if(frameNumber>=24 && frameNumber<=53){	
 			foreach(GameObject spawner in Main.mainSelf.spawnerArr){
 				if(spawner)
-					spawner.SendMessage("SetAlpha",(float)(frameNumber-25)/10);;
+					spawner.SendMessage("SetAlpha",(float)(frameNumber-24)/10);;
 			}
 		}
 		if(frameNumber>=24 && frameNumber<=53){

@@ -74,9 +74,9 @@ public class Attacker : MonoBehaviour
         if (!GLOBAL.isParticleOn)
         {
             GLOBAL.preTransform = transform.Find("attacker");
-            GLOBAL.preGameobject = GLOBAL.preTransform.Find("Flame").gameObject;
-            if (GLOBAL.preGameobject)
+            if (GLOBAL.preTransform.Find("Flame"))
             {
+                GLOBAL.preGameobject = GLOBAL.preTransform.Find("Flame").gameObject;
                 Destroy(GLOBAL.preGameobject);
             }
         }
@@ -183,7 +183,7 @@ public class Attacker : MonoBehaviour
 
     private IEnumerator Init()
     {
-        yield return new WaitForSeconds[1];
+        yield return new WaitForSeconds(1);
         FindLine();
     }
 
@@ -247,6 +247,9 @@ public class Attacker : MonoBehaviour
             minLinesIndex = (int)arrayListMinLinesIndex[Random.Range(0, arrayListMinLinesIndex.Count)];
 
             line = (Transform[])script.line[minLinesIndex];
+            // A tied line may hold its nearest waypoint at another index than the line that set
+            // minLineIndex, so the index is taken from the drawn line.
+            minLineIndex = System.Array.FindIndex(line, t => Vector3.Distance(t.position, this.transform.position) == minDist);
             if (!keyLineSplitter)
             {
                 gameObject.transform.position = line[minLineIndex].position;

@@ -51,8 +51,8 @@ public class Defender : MonoBehaviour{
 
 	void Start () {
 		if(GLOBAL.isParticleOn ==false & defenderType != DefenderTypes.DefenderBlocker & defenderType != DefenderTypes.DefenderDefault){
-			GLOBAL.preGameobject = transform.Find("Flame_blue").gameObject;
 			if(transform.Find("Flame_blue")) {
+				GLOBAL.preGameobject = transform.Find("Flame_blue").gameObject;
 				Destroy(GLOBAL.preGameobject);
 			}
 		}
@@ -511,7 +511,7 @@ public class Defender : MonoBehaviour{
 		tracePointLaunch = Instantiate(prefabs, transform.position, Quaternion.identity) as GameObject;
 		tracePointLaunch.name = "defender";
 		Defender script = tracePointLaunch.GetComponent<Defender>();
-		script.lineIndex = lineIndex;
+		script.lineIndex = Lines.lines_script.line.IndexOf(line1);
 		// Start overrides this to 150 for Default type.
 		script.speed = 50;
 		script.index = 0;
@@ -523,14 +523,15 @@ public class Defender : MonoBehaviour{
 		switch (defenderType) {
 		case DefenderTypes.DefenderBitBucket:
 			if (!childAnimation.IsPlaying("Get some action")) {
-				GLOBAL.CreateFlame(attackerBeenControlled.transform,"explosion2");
+				if(attackerBeenControlled)
+					GLOBAL.CreateFlame(attackerBeenControlled.transform,"explosion2");
 				FunBitBucketAnimation();
 				Destroy(attackerBeenControlled);
 				Dead(0);
 			} else {
 				// Stops pulling within 1 unit so the captured attacker doesn't jitter on top of
 				// the defender.
-				if(Vector3.Distance(transform.position,attackerBeenControlled.transform.position) > 1) {
+				if(attackerBeenControlled && Vector3.Distance(transform.position,attackerBeenControlled.transform.position) > 1) {
 					attackerBeenControlled.transform.LookAt(transform.position);
 					attackerBeenControlled.transform.Translate(Vector3.forward * Time.deltaTime * 3.5f);
 				}

@@ -28,6 +28,7 @@ public class DownloadObbExample : MonoBehaviour {
 	void Start () {
 		internet_key = true;
 		expPath = GooglePlayDownloader.GetExpansionFilePath();
+		mainPath = GooglePlayDownloader.GetMainOBBPath(expPath);
 		if(mainPath!=null){
 			wwwSuccesskey=true;
             internet_key = true;

@@ -8,7 +8,7 @@ public class FPSDisplay : MonoBehaviour{
 
 	// Use this for initialization
 	void Start () {
-		timeA = Time.timeSinceLevelLoad;
+		timeA = Time.time;
 		// Keeps the counter alive across scene loads.
 		DontDestroyOnLoad(this);
 	}
@@ -16,7 +16,7 @@ public class FPSDisplay : MonoBehaviour{
 	// Update is called once per frame
 	void Update () {
 		// Counts frames within a one-second window.
-		if(Time.timeSinceLevelLoad - timeA <= 1)
+		if(Time.time - timeA <= 1)
 		{
 			fps++;
 		}
@@ -24,7 +24,7 @@ public class FPSDisplay : MonoBehaviour{
 		{
 			// The +1 counts the frame that closes the window.
 			lastFPS = fps + 1;
-			timeA = Time.timeSinceLevelLoad;
+			timeA = Time.time;
 			fps = 0;
 		}
 	}

@@ -6,9 +6,10 @@ public class Firewall : MonoBehaviour {
 	public static ArrayList efs;
 	// Use this for initialization
 	void Start () {
-		// The list is static, so it is rebuilt per scene. Effects that aren't found are skipped,
-		// so Count may be below 5.
+		// The list and index are static, so they are reset per scene. Effects that aren't found are
+		// skipped, so Count may be below 5.
 		efs = new ArrayList();
+		index = 0;
 		AddList(GameObject.Find("CollionEffects/collisionEffect0"));
 		AddList(GameObject.Find("CollionEffects/collisionEffect1"));
 		AddList(GameObject.Find("CollionEffects/collisionEffect2"));

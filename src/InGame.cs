@@ -214,6 +214,7 @@ public class InGame : MonoBehaviour {
 		// Snaps the banner on screen and runs frames 0 to 7 of the sprite for that multiplier.
 		iTween.MoveTo(combo.gameObject, iTween.Hash("x", -100, "time", 0f,"isLocal",true));
 		iTween.ValueTo(gameObject,iTween.Hash("from",0,"to",7,"time",0.4f,"onupdate","onComboUpdate"));
+		CancelInvoke ("delay_hidden_Combo");
 		Invoke ("delay_hidden_Combo",2.5f);
 		SendMessageUpwards ("PlaySfx", "CG_Btn_Combo_ACTIVE");	
 	}

@@ -147,6 +147,8 @@ public class Spawner : MonoBehaviour {
 			return;
 		if(GLOBAL.level2InstrAniStatus > 0)
 			return;	
+		if(attackers.Count == 0)
+			return;
 		GLOBAL.coolDownFinishStatus = -1;			
 		
 	    GameObject go = (GameObject)GameObject.Instantiate(Resources.Load("Prefabs/"+attackers[Random.Range(0,attackers.Count)]) as GameObject, gameObject.transform.position, Quaternion.identity);

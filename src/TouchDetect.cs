@@ -368,10 +368,12 @@ public class TouchDetect : MonoBehaviour {
                 orderIndex[i]++;
             }
             // A swipe that collected no waypoints never launches. While level2InstrAniStatus is
-            // positive, a launch is skipped before any cooldown is started.
+            // positive, or the cpu lacks the energy or health to launch, a launch is skipped before
+            // any cooldown is started.
             if (maxIndex[i] < lineArr.Count && tmpArrays[i].Count > 0) {
 
                 if(GLOBAL.level2InstrAniStatus > 0) return ;
+                if(GLOBAL.cpuEnergy <= 10 || GLOBAL.cpuHealth <= 0) return ;
 
                 CheckCoolDownStatus();
                 LaunchDefender(i);

@@ -10,7 +10,7 @@ public class TracingPoint : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        status = 0;
+        status = 1;
         // speed is turned into a per-frame alpha step using the first frame's delta time only.
         speed = Time.deltaTime * speed;
         renderer.material.color = new Color(0.5f, 0.5f, 0.5f, 1);
@@ -19,7 +19,7 @@ public class TracingPoint : MonoBehaviour {
         Destroy(gameObject, 1);
     }
     
-    void Update_ () {
+    void Update () {
         if(Time.timeScale == 0)return;
         if(angle_bl)transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y+Time.deltaTime*500, transform.localEulerAngles.z);
         switch(status)

@@ -82,6 +82,14 @@ public class EffectTests
         Engine.Step(10);
         Assert.InRange(glow.transform.position.x, 15, 17);
 
+        TracingPoint point = ((GameObject)Object.Instantiate(Resources.Load("Prefabs/tracing_point"))).GetComponent<TracingPoint>();
+        point.speed = 3;
+        point.angle_bl = true;
+        Engine.Step(5);
+        Assert.InRange(point.renderer.material.color.a, 0.5f, 0.9f);
+        Assert.NotEqual(0, point.transform.localEulerAngles.y);
+        Assert.True(Engine.StepUntil(() => !point, 15));
+
         FlickerShadow shadow = World.Add<FlickerShadow>("shadow");
         StatusPoint status = World.Add<StatusPoint>("status");
         status.point = 2;

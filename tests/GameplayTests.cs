@@ -13,7 +13,7 @@ public class GameplayTests
     static Attacker FirstAttacker()
     {
         Engine.StepUntil(() => World.All<Attacker>().Length > 0, 100);
-        Engine.Step(2);
+        Engine.Step(32);
         return World.All<Attacker>()[0];
     }
 
@@ -70,8 +70,18 @@ public class GameplayTests
     public void AttackerWalksToTheCpuAndHitsIt()
     {
         World.Fresh();
+        // A hit in an earlier scene with two firewall effects leaves the shared index at 1.
+        Engine.Build(() => { GameObject fx = World.Make("CollionEffects"); World.Add<Follow>("collisionEffect0", fx.transform); World.Add<Follow>("collisionEffect1", fx.transform); World.Add<Firewall>("Firewall"); });
+        Engine.Step();
+        Firewall.GotoNext(World.Make("attacker").transform);
         World.StartLevel();
-        Attacker a = FirstAttacker();
+        Engine.StepUntil(() => World.All<Attacker>().Length > 0, 100);
+        Attacker a = World.All<Attacker>()[0];
+        Vector3 spawn = a.transform.position;
+        Engine.Step(28);
+        Assert.Equal(spawn, a.transform.position);
+        Assert.Same(a, FirstAttacker());
+        Assert.NotEqual(spawn, a.transform.position);
         Assert.Equal("attacker_basic", a.name);
         Assert.InRange(a.speed, 10, 14);
         Assert.True(Engine.StepUntil(() => !a, 300));
@@ -80,6 +90,14 @@ public class GameplayTests
         Engine.Step(2);
         Assert.NotNull(GameObject.Find("CG_CPU_HIT"));
         Assert.Equal(0, GLOBAL.preScore);
+
+        // Route 1 without its first waypoint ties route 0 at the spawn point, at waypoint index 2
+        // instead of 3: each attacker starts from the tied waypoint of the route it draws.
+        Lines.lines_script.line[1] = World.Route(1).Skip(1).ToArray();
+        Attacker[] tied = Enumerable.Range(0, 4).Select(i => ((GameObject)Object.Instantiate(Resources.Load("Prefabs/attacker_basic"), GameObject.Find("Spawner").transform.position, Quaternion.identity)).GetComponent<Attacker>()).ToArray();
+        Engine.Step(32);
+        Assert.Contains(tied, t => t.minLinesIndex == 1);
+        Assert.All(tied, t => Assert.Equal(t.line.Length - 2, t.index));
     }
 
     [Fact]
@@ -102,6 +120,8 @@ public class GameplayTests
     {
         World.Fresh();
         World.StartLevel();
+        Engine.StepUntil(() => World.All<Attacker>().Length > 0, 100);
+        GameObject.Find("Spawner").SendMessage("Pause");
         int r = 1 - FirstAttacker().minLinesIndex;
         var doll = ((GameObject)Object.Instantiate(Resources.Load("Prefabs/attacker_russian_doll"), At(r, 2), Quaternion.identity)).GetComponent<Attacker>();
         Animation anim = doll.GetComponentInChildren<Animation>();
@@ -122,8 +142,14 @@ public class GameplayTests
     public void DefenderAndAttackerOfEqualHealthDestroyEachOther()
     {
         World.Fresh();
+        // Particles off, with prefabs that hold no flame to remove.
+        GLOBAL.isParticleOn = false;
+        Scenes.RegisterAll();
+        ((GameObject)Resources.Load("Prefabs/defender_basic")).transform.Find("Flame_blue").name = "Glow";
+        ((GameObject)Resources.Load("Prefabs/attacker_basic")).transform.Find("attacker/Flame").name = "Glow";
         World.StartLevel();
         Attacker a = FirstAttacker();
+        Assert.Equal(2, a.health);
         int r = a.minLinesIndex;
         Scenes.Swipe(World.Cpu, At(r, 1), At(r, 2), At(r, 3));
         Defender d = Launched(Defender.DefenderTypes.DefenderBasic)[0];

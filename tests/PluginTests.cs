@@ -38,6 +38,14 @@ public class PluginTests
         StartScene();
         Assert.True(Engine.StepUntil(() => Application.loadedLevelName == "LOADING", 5));
         Assert.Equal("expansion", GLOBAL.myLoadedAssetBundle.mainAsset.name);
+
+        // Opened again, the start scene keeps the loaded bundle and goes on at once.
+        AssetBundle bundle = GLOBAL.myLoadedAssetBundle;
+        int fetches = GooglePlayDownloader.fetches;
+        Application.LoadLevel("start");
+        Assert.True(Engine.StepUntil(() => Application.loadedLevelName == "LOADING", 1));
+        Assert.Same(bundle, GLOBAL.myLoadedAssetBundle);
+        Assert.Equal(fetches, GooglePlayDownloader.fetches);
     }
 
     [Fact]
