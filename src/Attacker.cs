@@ -83,7 +83,7 @@ public class Attacker : MonoBehaviour
         // Paired with the decrement in OnDestroy, so attackerSum counts live attackers.
         GLOBAL.attackerSum += 1;
 
-        script = (Lines)Lines.lines_script;
+        script = Lines.lines_script;
 
         keyInvisibies = false;
         keyIndestructible = false;

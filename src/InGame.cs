@@ -224,7 +224,7 @@ public class InGame : MonoBehaviour {
 	}
 	
 	void onComboUpdate( float val ){
-		int a = (int)Mathf.FloorToInt(val);
+		int a = Mathf.FloorToInt(val);
 		combo.spriteName = "combo bonus_x" + comboNum + "_0000" + a;
 	}
 

@@ -383,7 +383,7 @@ public class TouchDetect : MonoBehaviour {
 
     void CheckButtons(int i)
     {
-        ray = (Camera.main as Camera).ScreenPointToRay(Input.GetTouch(i).position);
+        ray = Camera.main.ScreenPointToRay(Input.GetTouch(i).position);
         if(Physics.Raycast(ray, out hit, Mathf.Infinity)){
             if(hit.collider.tag == "activation_buttons"){
                 Main.mainSelf.TouchActivationButtons(hit.collider.name, hit.collider.renderer.material.mainTexture);

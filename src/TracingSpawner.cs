@@ -26,7 +26,7 @@ public class TracingSpawner : MonoBehaviour {
 
         if(initKey){
             if(childRenderers[0].material.color.a<1){
-                SetChildRenderersColor(childRenderers[0].material.color.a+(float)0.1);
+                SetChildRenderersColor(childRenderers[0].material.color.a+0.1f);
             }else{
                 initKey = false;
             }
@@ -36,7 +36,7 @@ public class TracingSpawner : MonoBehaviour {
             // After Dead(), alpha drops 0.1 per unpaused frame, about ten frames from full, and
             // then the object is destroyed.
             if(childRenderers[0].material.color.a>0){
-                SetChildRenderersColor(childRenderers[0].material.color.a-(float)0.1);
+                SetChildRenderersColor(childRenderers[0].material.color.a-0.1f);
             }else{
                 Destroy(gameObject);
                 deadKey = false;

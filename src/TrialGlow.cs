@@ -77,7 +77,7 @@ public class TrialGlow : MonoBehaviour {
             gameObject.transform.LookAt(pos);
             gameObject.transform.Translate(Vector3.forward * Time.deltaTime * speed);
             // It stops within 1.5 units and never snaps exactly onto pos.
-            if (Vector3.Distance(gameObject.transform.position, pos) < (float)1.5)
+            if (Vector3.Distance(gameObject.transform.position, pos) < 1.5f)
             {
                 arrived = true;
             }
