@@ -13,7 +13,7 @@ public class AniIntro : MonoBehaviour {
 	private Renderer rendererButtonBG;
 	private Renderer rendererCpuRoot;
 	private Renderer rendererCpuCore;
-	private UIFilledSprite uIFilledSpriteSpriteCoolDownCpu;
+	private UIFilledSprite spriteCoolDownCpu;
 	private GameObject coolDown1,coolDown2,coolDown3,coolDownS1,coolDownS2,coolDownS3,coolDownS4;
 	private Renderer rendererBGTracing;
 	private Material materialLineCenter;
@@ -23,7 +23,7 @@ public class AniIntro : MonoBehaviour {
 		rendererButtonBG=GameObject.Find("BTN_BG").renderer;
 		rendererCpuRoot=GameObject.Find("cpu_root").renderer;
 		rendererCpuCore=GameObject.Find("cpu_core").renderer;
-		uIFilledSpriteSpriteCoolDownCpu=GameObject.Find("sprite_cool_down_cpu").GetComponent<UIFilledSprite>(); 
+		spriteCoolDownCpu=GameObject.Find("sprite_cool_down_cpu").GetComponent<UIFilledSprite>(); 
 		coolDown1=GameObject.Find("cool_down_1");
 		coolDown2=GameObject.Find("cool_down_2");
 		coolDown3=GameObject.Find("cool_down_3");
@@ -63,7 +63,7 @@ public class AniIntro : MonoBehaviour {
 		}
 
 		if(frameNumber>=14 && frameNumber<=20){
-			uIFilledSpriteSpriteCoolDownCpu.alpha=(float)(frameNumber-14)/7;
+			spriteCoolDownCpu.alpha=(float)(frameNumber-14)/7;
 		}
 
 		if(frameNumber>=17 && frameNumber<=28){
@@ -106,7 +106,7 @@ public class AniIntro : MonoBehaviour {
 		if(frameNumber>=24 && frameNumber<=53){	
 			foreach(GameObject spawner in Main.mainSelf.spawnerArr){
 				if(spawner)
-					spawner.SendMessage("SetAlpha",(float)(frameNumber-24)/10);;
+					spawner.SendMessage("SetAlpha",(float)(frameNumber-24)/10);
 			}
 		}
 		if(frameNumber>=24 && frameNumber<=53){
@@ -170,7 +170,7 @@ public class AniIntro : MonoBehaviour {
 		rendererBackground.material.color=new Color(.5f, .5f, .5f, 0);		
 		rendererButtonBG.material.color=new Color(.5f, .5f, .5f, 0);
 		rendererCpuRoot.material.color=new Color(.5f, .5f, .5f, 0);
-		uIFilledSpriteSpriteCoolDownCpu.alpha=0;	
+		spriteCoolDownCpu.alpha=0;	
 		rendererCpuCore.material.color=new Color(.5f, .5f, .5f, 0);
 		if(coolDown1)
 			coolDown1.SendMessage("SetAlpha",0f);
@@ -180,7 +180,7 @@ public class AniIntro : MonoBehaviour {
 			coolDown3.SendMessage("SetAlpha",0f);
 		foreach(GameObject spawner in Main.mainSelf.spawnerArr){
 			if(spawner)
-				spawner.SendMessage("SetAlpha",0f);;
+				spawner.SendMessage("SetAlpha",0f);
 		}	
 		rendererBGTracing.enabled=false;
 		materialLineCenter.color=new Color(.5f, .5f, .5f, 0);
