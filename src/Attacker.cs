@@ -169,7 +169,7 @@ public class Attacker : MonoBehaviour
         arrayListMinLinesIndex = new System.Collections.ArrayList();
 
         // The line searches do nothing unless a "waypoints"-tagged object exists when Start runs.
-        tmp = GameObject.FindGameObjectWithTag("waypoints");
+        wayPoints = GameObject.FindGameObjectWithTag("waypoints");
 
         cpuVector3 = GameObject.Find("cpu").transform.position;
         // The cpu position is flattened to y = 1 for the 15-unit distance rule in line jumping.
@@ -178,7 +178,7 @@ public class Attacker : MonoBehaviour
 
     }
 
-    private GameObject tmp;
+    private GameObject wayPoints;
     public Vector3 cpuVector3;
 
     private IEnumerator Init()
@@ -204,7 +204,7 @@ public class Attacker : MonoBehaviour
     {
         Reset();
 
-        if (tmp)
+        if (wayPoints)
         {
             foreach (Transform[] transforms in script.line)
             {
@@ -666,7 +666,7 @@ public class Attacker : MonoBehaviour
         bool isOtherLine;
         System.Collections.ArrayList lineList = new System.Collections.ArrayList();
 
-        if (tmp)
+        if (wayPoints)
         {
             foreach (Transform[] transforms in script.line)
             {
